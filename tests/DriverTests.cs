@@ -18,6 +18,7 @@ using Xunit;
 public class DriverTests: IDisposable {
     [DllImport("libGL.so.1")] static extern void glGetIntegerv(int name, int[] values);
     [DllImport("libGL.so.1")] static extern void glReadBuffer(int mode);
+    [DllImport("libGL.so.1")] static extern void glPixelStorei(int name, int value);
     [DllImport("libGL.so.1")] static extern void glReadPixels(int x, int y, int width, int height, int format, int type, byte[] pixels);
 
     Form _form = new Form { ClientSize = new Size(120, 120) };
@@ -38,6 +39,8 @@ public class DriverTests: IDisposable {
         glGetIntegerv(0x0BA2, viewport);
         byte[] pixels = new byte[width * height * 3];
         glReadBuffer(0x0405);
+        // Rows packed without padding, to fit the array.
+        glPixelStorei(0x0D05, 1);
         glReadPixels(x, viewport[3] - y - height, width, height, 0x1907, 0x1401, pixels);
         return pixels;
     }
