@@ -41,7 +41,7 @@ namespace WMAIOGraphicsDriverTest {
         public override void move() {
             // Stays true on the first call, since _startTicks starts at 0, so a reset and report
             // happen before any timing begins.
-            bool nextTest = (Environment.TickCount > _startTicks + _testingTime);
+            bool nextTest = (unchecked(Environment.TickCount - _startTicks) > _testingTime);
             if (nextTest) {
                 MessageBox.Show("Frames drawed " + FRAMES.framesCount);
                 // Zero marks the timer as unstarted, so the next block restarts it on this same
