@@ -12,14 +12,14 @@ namespace WMAIOGraphicsDriverTest {
     public class testRunner: WMAIOGraphicObject {
         private List<aTest> _testList;
         private int _startTicks = 0;
-        private aTest _currectTest;
+        private aTest _currentTest;
         // more than 30s
         private int _testingTime = 30000;
         private Form _form;
         public void addTest(aTest test) {
             _testList.Add(test);
-            if (_currectTest == null)
-                _currectTest = _testList[0];
+            if (_currentTest == null)
+                _currentTest = _testList[0];
         }
         public testRunner() : base() {
             this.Visible = true;
@@ -27,14 +27,14 @@ namespace WMAIOGraphicsDriverTest {
             _testList = new List<aTest>();
         }
         public override void draw() {
-            _currectTest.draw();
+            _currentTest.draw();
         }
         void setNextTest() {
-            int index = _testList.LastIndexOf(_currectTest);
+            int index = _testList.LastIndexOf(_currentTest);
             index++;
             if (index >= _testList.Count)
                 index = 0;
-            _currectTest = _testList[index];
+            _currentTest = _testList[index];
         }
         private int _framesCount = 0;
 
@@ -50,13 +50,13 @@ namespace WMAIOGraphicsDriverTest {
                 FRAMES.framesCount = 0;
                 // Only the current test is reset; setNextTest is never called here, so the runner
                 // keeps the same test.
-                _currectTest.resetTest();
+                _currentTest.resetTest();
             }
             if (_startTicks == 0) {
                 _startTicks = Environment.TickCount;
             }
 
-            _currectTest.move();
+            _currentTest.move();
         }
 
         public override void moveDrag() {
