@@ -38,12 +38,12 @@ namespace WMAIOGraphicsDriverTest {
         }
 
         private readonly int _spriteCount = 0;
-        string _mm;
+        string _objectCountText;
 
         public override void doDraw() {
             WMAIOBridge.core.Driver.DrawSprite(_texName, _list.ToArray(), WMAIOObjectZero.Color);
 
-            WMAIOBridge.core.Driver.DrawText("fps", _mm, 10, WMAIOBridge.Screen.width - 24);
+            WMAIOBridge.core.Driver.DrawText("fps", _objectCountText, 10, WMAIOBridge.Screen.width - 24);
         }
 
         public override void move() {
@@ -58,7 +58,7 @@ namespace WMAIOGraphicsDriverTest {
                 for (int i = 0; i < 5; i++) {
                     _list.Add(new sprite());
                 }
-            _mm = "Object count " + _list.Count;
+            _objectCountText = "Object count " + _list.Count;
             // Every sprite gets a reset here, both new and existing ones, because new sprites have
             // no position or speeds until their first reset.
             foreach (sprite s in _list)
