@@ -11,9 +11,8 @@ namespace WMAIOGraphicsDriverTest.Properties {
         [global::System.ComponentModel.EditorBrowsableAttribute(global::System.ComponentModel.EditorBrowsableState.Advanced)]
         public static ResourceManager ResourceManager {
             get {
-                if ((_resMgr == null)) {
-                    ResourceManager temp = new ResourceManager("WMAIOGraphicsDriverTest.Properties.Resources", typeof(Resources).Assembly);
-                    _resMgr = temp;
+                if (_resMgr == null) {
+                    _resMgr = new ResourceManager("WMAIOGraphicsDriverTest.Properties.Resources", typeof(Resources).Assembly);
                 }
                 return _resMgr;
             }
